@@ -1,0 +1,6 @@
+namespace ApplicationConfigurationTool
+{
+    public partial class App : System.Windows.Application
+    {
+    }
+}
