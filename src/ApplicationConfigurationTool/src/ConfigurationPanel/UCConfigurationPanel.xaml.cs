@@ -56,6 +56,12 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             newItem.Content = new UCAppTabItem(config, _logPanel);
             tcConfiguration.Items.Add(newItem);
 
+            // add Customer Values  panel
+            newItem = new TabItem();
+            newItem.Header = "Customer";
+            newItem.Content = new UCCustomerTabItem(config, _logPanel);
+            tcConfiguration.Items.Add(newItem);
+
             // add XROW_Panel
             newItem = new TabItem();
             newItem.Header = "XROW";

@@ -38,7 +38,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             List<KeyItem> commonKeyItems = new List<KeyItem>();
             for (int i = 0; i < 16; i++)
             {
-                KeyItem item = new KeyItem(_ata5702, d);
+                KeyItem item = new KeyItem(_ata5702, _logPanel);
 
                 item.index = string.Format("{0}", i);
                 // Row addresses count up from the key's base address. For example, base 0x0100
@@ -145,7 +145,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                         catch
                         {
                             string msg = "[ERROR] Invalid Address (hex number expected) ";
-                            d.AddMessage(msg);
+                            _logPanel.AddMessage(msg);
                         }
                     }
                 }

@@ -76,7 +76,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     catch
                     {
                         string msg = "[ERROR] Invalid Address (hex number expected) ";
-                        d.AddMessage(msg);
+                        _logPanel.AddMessage(msg);
                     }
                 }
             }
@@ -226,7 +226,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     if (calConfig < 0 || calConfig > 2048 - 5)
                     {
                         string msg = "[ERROR] Address out of range (0x0000 .. 0x07FB) ";
-                        d.AddMessage(msg);
+                        _logPanel.AddMessage(msg);
                         res += msg;
                     }
 
@@ -235,13 +235,13 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     ATA5702_AddressDictionary dict = new ATA5702_AddressDictionary(_ata5702.eeprom);
                     if (dict.hasDuplicates() == true)
                     {
-                        d.AddMessage("[ERROR] Duplicates exists");
+                        _logPanel.AddMessage("[ERROR] Duplicates exists");
                         // Each duplicate is both logged and appended to the returned error text,
                         // so the bound control shows all of them.
                         for (int i = 0; i < dict.getNumberOfDuplicates(); i++)
                         {
                             string msg = string.Format("[ERROR] {0}", dict.getDuplicateMsg(i));
-                            d.AddMessage(msg);
+                            _logPanel.AddMessage(msg);
                             res += msg;
                         }
                     }

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Xml.Serialization;
-using ApplicationConfigurationTool.src.Preferences;
 using ApplicationConfigurationTool.src.LogPanel;
 
 namespace ApplicationConfigurationTool.src.ConfigurationPanel

@@ -66,7 +66,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     {
                         string msg = string.Empty;
                         msg = string.Format("XTO frequency {0}MHz Out Of Range (23.8MHz .. 26.2MHz)", xtoF);
-                        d.AddMessage("[ERROR] " + msg);
+                        _logPanel.AddMessage("[ERROR] " + msg);
                         // Returns without the "[ERROR]" prefix, so the tooltip shows the bare
                         // message while the log keeps the prefix.
                         return msg;
