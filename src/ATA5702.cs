@@ -1322,9 +1322,9 @@ public class ATA5702 : INotifyPropertyChanged
         }
         else
         {
-            // 999 is returned when temp falls outside all the branches. setFemsS ORs this value
-            // into the whole register without masking it to the low nibble.
-            val = 999;
+            // temp reaches FEMS_M when FEMS_M is small, e.g. 310 MHz with a 26 MHz crystal. FEMS_S
+            // keeps its limit of FEMS_M - 3 and FFREQ takes the rest of the remainder.
+            val = fems_m - 3;
         }
         return val;
     }

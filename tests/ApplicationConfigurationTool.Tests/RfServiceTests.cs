@@ -23,6 +23,20 @@ public class RfServiceTests
     }
 
     [Fact]
+    public void FrequencyWithAStepAboveFemsMKeepsFemsInItsNibbles()
+    {
+        ATA5702 config = new ATA5702();
+        config.setXtoFrequency(26.0);
+        double step = 26.0 / Math.Pow(2, 18);
+
+        // 310 / 26 = 11.92 in the low band: FEMS_M is 5 and the quarter step of the remainder is 7.
+        config.setFrequencyInMhz(0, 0, 310.0);
+
+        Assert.Equal("0x52", config.getEepromRfServiceChannelSettingByName(0, 0, "bFEMS"));
+        Assert.InRange(config.getFrequencyInMhz(0, 0), 310.0 - step, 310.0 + step);
+    }
+
+    [Fact]
     public void ServiceAddressMovesEverySetting()
     {
         ATA5702 config = new ATA5702();

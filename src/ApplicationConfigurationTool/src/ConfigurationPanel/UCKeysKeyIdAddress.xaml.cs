@@ -59,9 +59,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                         // The key id setting is moved to the new address as well, so that address
                         // and value stay together.
                         _ata5702.setEepromVariableSettingAddressByName("g_bKeyId.eepKeyId", num);
-                        // The event name differs from the property name, so a binding on "address"
-                        // is not refreshed by this event.
-                        OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("KeyIdAddress"));
+                        OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("address"));
                     }
                     catch
                     {
@@ -93,7 +91,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     // An input that does not parse as hex throws here and is not caught.
                     string num = string.Format("0x{0:X02}", System.Convert.ToUInt16(_value, 16));
                     _ata5702.setEepromVariableSettingByName("g_bKeyId.eepKeyId", num);
-                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("KeyIdAddressValue"));
+                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("value"));
                 }
             }
         }
@@ -115,9 +113,17 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
 
                 if (name == "address")
                 {
-                    // Validation parses the last entered text again, so this throws if that text
-                    // is not hex.
-                    int val = System.Convert.ToInt16(_address, 16);
+                    // Validation parses the last entered text again; text that is not hex is
+                    // reported, as the setter logged it.
+                    int val;
+                    try
+                    {
+                        val = System.Convert.ToInt16(_address, 16);
+                    }
+                    catch
+                    {
+                        return "[ERROR] Invalid Address (hex number expected) ";
+                    }
                     // 0x07FF is the largest address this check allows, although the exported image
                     // is larger.
                     if ((val < 0) || (val > 2047))
@@ -145,7 +151,15 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 {
                     // The check uses _value, which is set only by the setter, so before any edit
                     // it holds what the getter last formatted.
-                    int val = System.Convert.ToInt16(this._value, 16);
+                    int val;
+                    try
+                    {
+                        val = System.Convert.ToInt16(this._value, 16);
+                    }
+                    catch
+                    {
+                        return "[ERROR] Invalid Value (hex number expected) ";
+                    }
                     if ((val < 0) || (val > 255))
                     {
  

@@ -238,8 +238,9 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 return;
             }
 
-            // Copy selected item
-            _memoryItemCopy = memoryItems[memorySelectedIndex];
+            // Copy selected item: its values, so later edits of the row do not change the copy
+            MemoryItem item = memoryItems[memorySelectedIndex];
+            _memoryItemCopy = new MemoryItem(_config); _memoryItemCopy.address = item.address; _memoryItemCopy.value = item.value; _memoryItemCopy.name = item.name;
         }
 
         private void pasteMemoryItem()
@@ -247,16 +248,18 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             int memorySelectedIndex = dgMemory.SelectedIndex;
             ObservableCollection<MemoryItem> memoryItems = (ObservableCollection<MemoryItem>)this.DataContext;
 
+            // Each paste gets its own item, so pasted rows can be edited apart
+            MemoryItem newMemoryItem = new MemoryItem(_config); newMemoryItem.address = _memoryItemCopy.address; newMemoryItem.value = _memoryItemCopy.value; newMemoryItem.name = _memoryItemCopy.name;
+
             // Paste Memory Item
             if (memorySelectedIndex == -1)
             {
-                // Pasting the same reference more than once puts one object into several rows.
-                memoryItems.Add(_memoryItemCopy);
+                memoryItems.Add(newMemoryItem);
             }
             else
             {
                 // Replaces the selected row instead of inserting next to it.
-                memoryItems[memorySelectedIndex] = _memoryItemCopy;
+                memoryItems[memorySelectedIndex] = newMemoryItem;
             }
         }
     }

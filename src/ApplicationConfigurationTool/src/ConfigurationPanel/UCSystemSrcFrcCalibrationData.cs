@@ -218,8 +218,16 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 if (name == "calibrationConfigurationAddress")
                 {
                     // Checks the cached text, not the EEPROM value, so it reflects what the user
-                    // typed.
-                    int calConfig = Convert.ToInt16(_calibrationConfigurationAddress, 16);
+                    // typed. Text that is not hex is reported, as the setter logged it.
+                    int calConfig;
+                    try
+                    {
+                        calConfig = Convert.ToInt16(_calibrationConfigurationAddress, 16);
+                    }
+                    catch
+                    {
+                        return "[ERROR] Invalid Address (hex number expected) ";
+                    }
                     // The upper bound 2048 - 5 keeps the five-byte block (offsets 0..4) inside a
                     // 2048-byte range. 0x07FB is the last start address for which offset 4 is
                     // still 0x07FF.

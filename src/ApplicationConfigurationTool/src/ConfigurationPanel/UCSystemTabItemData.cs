@@ -48,8 +48,8 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     // The model is written before the change event, so handlers that read the
                     // property see the new value.
                     _ata5702.gui.revision[0].Value = value;
-                    // The capitalised name differs from the property name revisionNumber, so
-                    // bindings to that exact name get no notice from it.
+                    // WPF bindings match the raised name ignoring case, so a binding on
+                    // revisionNumber is refreshed by it.
                     OnPropertyChanged(new PropertyChangedEventArgs("RevisionNumber"));
                     _revisionNumber = value;
                 }

@@ -59,8 +59,19 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 if (name == "xtoFrequency")
                 {
                     // Parsed with en-US so "26.0" means the same under every system locale. A
-                    // comma decimal separator is not accepted as one.
-                    double xtoF = Convert.ToDouble(_xtoFrequency, new CultureInfo("en-US"));
+                    // comma decimal separator is not accepted as one, and text that is no number
+                    // is reported like a frequency out of range.
+                    double xtoF;
+                    try
+                    {
+                        xtoF = Convert.ToDouble(_xtoFrequency, new CultureInfo("en-US"));
+                    }
+                    catch
+                    {
+                        string msg = "Invalid XTO frequency (number expected)";
+                        _logPanel.AddMessage("[ERROR] " + msg);
+                        return msg;
+                    }
                     // Accepted window in MHz, bounds included.
                     if (xtoF < 23.8 || xtoF > 26.2)
                     {

@@ -87,9 +87,8 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                     // other text.
                     string tmpVal = string.Format("0x{0:X02}", Convert.ToUInt16(value, 16));
                     _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepTpConfig", tmpVal);
-                    // The raised name starts with a capital letter while the property does not, so
-                    // a binding listening for the exact property name is not notified by this
-                    // event.
+                    // The raised name starts with a capital letter while the property does not;
+                    // WPF bindings match it ignoring case, so they are still notified.
                     OnPropertyChanged(new PropertyChangedEventArgs("EepTpConfig"));
                     _eepTpConfig = value;
 
