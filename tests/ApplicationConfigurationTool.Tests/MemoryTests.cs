@@ -39,7 +39,7 @@ public class MemoryTests
         Assert.Contains("<setting name=\"bNew0\" address=\"0x0070\" type=\"uint8_t\" size=\"0x01\">0x5A</setting>", File.ReadAllText(path));
         Assert.DoesNotContain("bApp0", File.ReadAllText(path));
 
-        Assert.True(new CsvExport(path, csv).doCsvExpert());
+        Assert.True(new CsvExport(path, csv).doCsvExport());
         Assert.Contains("0x0071;0x5B;bNew1", File.ReadAllLines(csv));
     }
 
@@ -75,8 +75,8 @@ public class MemoryTests
         config.addEepromVariableSetting("g_sFlashApp", "bHigh", "0x0900", "0x5A");
         config.save(path);
 
-        Assert.True(new HexExport(path, hex).doHexExpert());
-        Assert.True(new HctExport(path, hct).doHctExpert());
+        Assert.True(new HexExport(path, hex).doHexExport());
+        Assert.True(new HctExport(path, hct).doHctExport());
 
         Assert.Equal(137, File.ReadAllLines(hex).Length);
         Assert.Equal("@0900\t5A\t// bHigh", File.ReadAllLines(hct)[0x0900]);

@@ -49,7 +49,7 @@ public class MenuTests
         string output = files.path(".hct");
         ATA5702 config = new ATA5702();
 
-        Assert.True(new HctExport(config.xmlFile, output).doHctExpert());
+        Assert.True(new HctExport(config.xmlFile, output).doHctExport());
 
         string[] lines = File.ReadAllLines(output);
         Assert.Equal(2432, lines.Length);
@@ -67,8 +67,8 @@ public class MenuTests
         string hct = files.path(".hct");
         ATA5702 config = new ATA5702();
 
-        Assert.True(new CsvExport(config.xmlFile, csv).doCsvExpert());
-        new HctExport(config.xmlFile, hct).doHctExpert();
+        Assert.True(new CsvExport(config.xmlFile, csv).doCsvExport());
+        new HctExport(config.xmlFile, hct).doHctExport();
 
         string[] lines = File.ReadAllLines(csv);
         Assert.Equal("Address;Value;Comment", lines[0]);
@@ -88,7 +88,7 @@ public class MenuTests
         string output = files.path(".hex");
         ATA5702 config = new ATA5702();
 
-        Assert.True(new HexExport(config.xmlFile, output).doHexExpert());
+        Assert.True(new HexExport(config.xmlFile, output).doHexExport());
 
         string[] lines = File.ReadAllLines(output);
         Assert.Equal(137, lines.Length);
@@ -115,9 +115,9 @@ public class MenuTests
         string input = files.path(".xml");
         string output = files.path(".out");
 
-        Assert.False(new HctExport(input, output).doHctExpert());
-        Assert.False(new CsvExport(input, output).doCsvExpert());
-        Assert.False(new HexExport(input, output).doHexExpert());
+        Assert.False(new HctExport(input, output).doHctExport());
+        Assert.False(new CsvExport(input, output).doCsvExport());
+        Assert.False(new HexExport(input, output).doHexExport());
         Assert.False(File.Exists(output));
     }
 }

@@ -35,7 +35,7 @@ namespace ConfigurationTool.Export
             csvList.Add("Address;Value;Comment");
         }
 
-        public bool doCsvExpert()
+        public bool doCsvExport()
         {
             bool retVal = false;
             if (File.Exists(m_inputFileName))

@@ -36,7 +36,7 @@ namespace ConfigurationTool.Export
             }
         }
 
-        public bool doHctExpert()
+        public bool doHctExport()
         {
             bool retVal = false;
             if (File.Exists(m_inputFileName))

@@ -29,7 +29,7 @@ namespace ConfigurationTool.Export
             }
         }
 
-        public bool doHexExpert()
+        public bool doHexExport()
         {
             bool OK = false;
             if (File.Exists(m_inputFileName))

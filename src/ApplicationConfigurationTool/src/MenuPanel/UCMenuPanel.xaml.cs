@@ -81,7 +81,7 @@ namespace ApplicationConfigurationTool.src.MenuPanel
                 string outputFile = dlg.FileName;
 
                 HctExport hctObj = new HctExport(inputFile, outputFile);
-                if (hctObj.doHctExpert())
+                if (hctObj.doHctExport())
                 {
                     string msgSuccess = string.Format("[SUCCESS] HCT Export Done - {0}", outputFile);
                     _mainWindow.ucLogPanel.AddMessage(msgSuccess);
@@ -108,7 +108,7 @@ namespace ApplicationConfigurationTool.src.MenuPanel
                 string outputFile = dlg.FileName;
 
                 CsvExport csvObj = new CsvExport(inputFile, outputFile);
-                if (csvObj.doCsvExpert())
+                if (csvObj.doCsvExport())
                 {
                     string msgSuccess = string.Format("[SUCCESS] CSV Export Done - {0}", outputFile);
                     _mainWindow.ucLogPanel.AddMessage(msgSuccess);
@@ -137,7 +137,7 @@ namespace ApplicationConfigurationTool.src.MenuPanel
                 string outputFile = dlg.FileName;
 
                 HexExport hexObj = new HexExport(inputFile, outputFile);
-                if (hexObj.doHexExpert())
+                if (hexObj.doHexExport())
                 {
                     string msgSuccess = string.Format("[SUCCESS] HEX Export Done - {0}", outputFile);
                     _mainWindow.ucLogPanel.AddMessage(msgSuccess);
