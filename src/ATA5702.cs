@@ -703,7 +703,7 @@ public class ATA5702 : INotifyPropertyChanged
     public int getASDIV(int serviceId)
     {
         int val = getFSFCR(serviceId);
-        val = (int) ((val >> 4) & 0xf);
+        val = (val >> 4) & 0xf;
         return (val);
     }
 
@@ -719,7 +719,7 @@ public class ATA5702 : INotifyPropertyChanged
     public int getBTSEL(int serviceId)
     {
         int val = getFSFCR(serviceId);
-        val = (int) (val & 0x3);
+        val = val & 0x3;
         return (val);
     }
 
@@ -995,7 +995,7 @@ public class ATA5702 : INotifyPropertyChanged
     public int getTMCRCSE(int serviceId)
     {
         int val = getTMCR2(serviceId);
-        val = (int) ((val >> 1) & 0x3);
+        val = (val >> 1) & 0x3;
         return (val);
     }
 
@@ -1053,7 +1053,7 @@ public class ATA5702 : INotifyPropertyChanged
     public int getTMSSL(int serviceId)
     {
         int val = getTMSSC(serviceId);
-        val = (int) ((val >> 4) & 0x7);
+        val = (val >> 4) & 0x7;
         return (val);
     }
 

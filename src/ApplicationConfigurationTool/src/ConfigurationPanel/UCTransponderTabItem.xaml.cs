@@ -52,7 +52,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             {
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 // AND the integer equivalnet wirh the 7th bit mask
                 // if the result was 1 set the selected index to long header mode, otherwise ser to short header mode
                 source.SelectedIndex = (c & 0x80) == 0x80 ? 1 : 0;
@@ -70,7 +70,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 //Clear the 7 bit of the current binary equivalent
                 c = c & ~(1 << 7);
 
@@ -94,7 +94,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 // AND the integer equivalnet wirh the 5th bit mask
                 // if the result was 1 set the selected index to AES128, otherwise set to 64 bit
                 source.SelectedIndex = (c & 0x20) == 0x20 ? 1 : 0;
@@ -112,7 +112,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 //Clear the 5 bit of the current binary equivalent
                 c = c & ~(1 << 5);
 
@@ -136,7 +136,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 // AND the integer equivalnet wirh the 1st bit mask
                 // if the result was 1 set the selected index to disabled, otherwise set to enabled
                 source.SelectedIndex = (c & 0x01) == 0x01 ? 1 : 0;
@@ -154,7 +154,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 //Clear the 1 bit of the current binary equivalent
                 c = c & ~(1 << 0);
 
@@ -178,7 +178,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 // AND the integer equivalnet wirh the 3st bit mask
                 // if the result was 1 set the selected index to 1, otherwise set to 0
                 source.SelectedIndex = (c & 0x04) == 0x04 ? 1 : 0;
@@ -195,7 +195,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTpConfig, 16);
+                int c = Convert.ToInt16(_data.eepTpConfig, 16);
                 //Clear the 3 bit of the current binary equivalent
                 c = c & ~(1 << 2);
 
@@ -221,7 +221,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR1, 16);
+                int c = Convert.ToInt16(_data.eepTPCR1, 16);
 
                 // AND the integer equivalnet wirh the 8st bit mask
                 // if the result was 1 set the selected index to Low Frequency mode with stop bit
@@ -249,7 +249,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR1, 16);
+                int c = Convert.ToInt16(_data.eepTPCR1, 16);
                 //Clear the 3 & 7 bit of the current binary equivalent
                 c = c & ~(1 << 2);
                 // Without this clear, switching from index 2 to index 1 would leave bit 7 set, and
@@ -286,7 +286,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR1, 16);
+                int c = Convert.ToInt16(_data.eepTPCR1, 16);
 
                 // AND the integer equivalent wirh the 5st bit mask
                 // if the result was 1 set the selected index to 32 us mode, otherwise set to 16 us Mode             
@@ -304,7 +304,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR1, 16);
+                int c = Convert.ToInt16(_data.eepTPCR1, 16);
                 //Clear the 5 bit of the current binary equivalent
                 c = c & ~(1 << 4);
 
@@ -336,7 +336,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR1, 16);
+                int c = Convert.ToInt16(_data.eepTPCR1, 16);
                 // Shift Right the current value 5 time and get the 2 bit value
                 source.SelectedIndex = (c >> 5) & 0x03;
             }
@@ -353,7 +353,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR1, 16);
+                int c = Convert.ToInt16(_data.eepTPCR1, 16);
                 //Clear the 5 & 6 bit of the current binary equivalent
                 c = c & ~(1 << 5);
                 // Both field bits must be cleared before the OR so that a smaller index can
@@ -383,7 +383,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 // Get the lowest 2 bit value
                 source.SelectedIndex = c & 0x03;
             }
@@ -400,7 +400,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 //Clear the 0 & 1 bit of the current binary equivalent
                 c = c & ~(1 << 0);
                 c = c & ~(1 << 1);
@@ -424,7 +424,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 // Bits 3..2 hold the synchronization field. For example 0x0C shifted right by 2
                 // gives 3.
                 c >>= 2;
@@ -442,7 +442,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 //Clear the 2 & 3 bit of the current binary equivalent
                 c = c & ~(1 << 2);
                 c = c & ~(1 << 3);
@@ -466,7 +466,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 // Bits 5..4 hold this 2-bit field.
                 c >>= 4;
                 source.SelectedIndex = c & 0x03;
@@ -484,7 +484,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 //Clear the 4 & 5 bit of the current binary equivalent
                 c = c & ~(1 << 4);
                 c = c & ~(1 << 5);
@@ -508,7 +508,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 // Bits 7..6 form the top field; after the shift the mask keeps only these two
                 // bits.
                 c >>= 6;
@@ -526,7 +526,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPECMR, 16);
+                int c = Convert.ToInt16(_data.eepTPECMR, 16);
                 //Clear the 6 & 7 bit of the current binary equivalent
                 c = c & ~(1 << 6);
                 c = c & ~(1 << 7);
@@ -555,7 +555,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR5, 16);
+                int c = Convert.ToInt16(_data.eepTPCR5, 16);
                 // Shift Right the current value 4 time and get the 3 bit value
                 source.SelectedIndex = (c >> 4) & 0x07;
             }
@@ -572,7 +572,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR5, 16);
+                int c = Convert.ToInt16(_data.eepTPCR5, 16);
                 //Clear the 4 - 6 bit of the current binary equivalent
                 c = c & ~(1 << 4);
                 c = c & ~(1 << 5);
@@ -600,7 +600,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR5, 16);
+                int c = Convert.ToInt16(_data.eepTPCR5, 16);
                 // Get the lowest 3 bit value
                 source.SelectedIndex = c & 0x07;
             }
@@ -617,7 +617,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR5, 16);
+                int c = Convert.ToInt16(_data.eepTPCR5, 16);
                 //Clear the 0 - 2 bit of the current binary equivalent
                 c = c & ~(1 << 0);
                 c = c & ~(1 << 1);
@@ -648,7 +648,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepDampAdjust, 16);
+                int c = Convert.ToInt16(_data.eepDampAdjust, 16);
                 // Shift Right the current value 4 time and get the 3 bit value
                 source.SelectedIndex = (c >> 4) & 0x07;
             }
@@ -664,7 +664,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepDampAdjust, 16);
+                int c = Convert.ToInt16(_data.eepDampAdjust, 16);
                 //Clear the 4 - 6 bit of the current binary equivalent
                 c = c & ~(1 << 4);
                 c = c & ~(1 << 5);
@@ -692,7 +692,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepDampAdjust, 16);
+                int c = Convert.ToInt16(_data.eepDampAdjust, 16);
                 // Get the lowest 3 bit value
                 source.SelectedIndex = c & 0x07;
             }
@@ -709,7 +709,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepDampAdjust, 16);
+                int c = Convert.ToInt16(_data.eepDampAdjust, 16);
                 //Clear the 0 - 2 bit of the current binary equivalent
                 c = c & ~(1 << 0);
                 c = c & ~(1 << 1);
@@ -737,7 +737,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.CheckBox source = sender as System.Windows.Controls.CheckBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR2, 16);
+                int c = Convert.ToInt16(_data.eepTPCR2, 16);
                 source.IsChecked = ((c & 0x10) == 0x10 ? true : false);
             }
         }
@@ -753,7 +753,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.CheckBox source = sender as System.Windows.Controls.CheckBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR2, 16);
+                int c = Convert.ToInt16(_data.eepTPCR2, 16);
                 c = c & ~(1 << 4);
                 c = c | (source.IsChecked == true ? 0x10 : 0);
 
@@ -772,7 +772,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR2, 16);
+                int c = Convert.ToInt16(_data.eepTPCR2, 16);
                 // Shift Right the current value 5 time and get the 2 bit value
                 source.SelectedIndex = (c >> 5) & 0x03;
             }
@@ -788,7 +788,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepTPCR2, 16);
+                int c = Convert.ToInt16(_data.eepTPCR2, 16);
                 //Clear the 5,6 bit of the current binary equivalent
                 c = c & ~(1 << 5);
                 c = c & ~(1 << 6);
@@ -815,7 +815,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.CheckBox source = sender as System.Windows.Controls.CheckBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepWDTCR, 16);
+                int c = Convert.ToInt16(_data.eepWDTCR, 16);
                 source.IsChecked = ((c & 0x08) == 0x08 ? true : false);
             }
         }
@@ -830,7 +830,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.CheckBox source = sender as System.Windows.Controls.CheckBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepWDTCR, 16);
+                int c = Convert.ToInt16(_data.eepWDTCR, 16);
                 c = c & ~(1 << 3);
                 c = c | (source.IsChecked == true ? 0x08 : 0);
 
@@ -849,7 +849,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepWDTCR, 16);
+                int c = Convert.ToInt16(_data.eepWDTCR, 16);
                 // Get the lowest 3 bit value
                 source.SelectedIndex = c &  0x07;
             }
@@ -866,7 +866,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepWDTCR, 16);
+                int c = Convert.ToInt16(_data.eepWDTCR, 16);
                 //Clear the 0-2 bit of the current binary equivalent
                 c = c & ~(1 << 0);
                 c = c & ~(1 << 1);
@@ -896,7 +896,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepVMCR, 16);
+                int c = Convert.ToInt16(_data.eepVMCR, 16);
                 source.SelectedIndex = (c >> 7) & 0x01;
             }
         }
@@ -912,7 +912,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
                 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepVMCR, 16);
+                int c = Convert.ToInt16(_data.eepVMCR, 16);
 
                 //Clear the 7 bit of the current binary equivalent
                 c = c & ~(1 << 7);
@@ -939,7 +939,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepVMCR, 16);
+                int c = Convert.ToInt16(_data.eepVMCR, 16);
                 source.SelectedIndex = (c >> 5) & 0x03;
             }
         }
@@ -954,7 +954,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepVMCR, 16);
+                int c = Convert.ToInt16(_data.eepVMCR, 16);
 
                 //Clear the 5 & 6 bit of the current binary equivalent                
                 c = c & ~(1 << 5);
@@ -982,7 +982,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepVMCR, 16);
+                int c = Convert.ToInt16(_data.eepVMCR, 16);
                 source.SelectedIndex = c & 0x0F;
             }
         }
@@ -998,7 +998,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 System.Windows.Controls.ComboBox source = sender as System.Windows.Controls.ComboBox;
 
                 //Get the binary equivalent
-                int c = Convert.ToInt16((string)_data.eepVMCR, 16);
+                int c = Convert.ToInt16(_data.eepVMCR, 16);
 
                 //Clear the 0 - 3 bit of the current binary equivalent                
                 c = c & ~(1 << 0);

@@ -50,7 +50,7 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
         #region constructor
 
         public UCTransponderTabItemData(ATA5702 config)
-            : base(config, (ApplicationConfigurationTool.src.LogPanel.UCLogPanel)null)
+            : base(config, null)
         {
             // An empty property name tells WPF bindings that every property changed, so all fields
             // refresh from the model once the object is built.
@@ -674,10 +674,10 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 // The high byte is read first and shifted up 8 bits; a high value above 0xFF loses
                 // its upper bits on the shift.
                 UInt16 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepFlashPtr_h"), 16);
-                strVal |= (UInt16)(val);
+                strVal |= val;
                 strVal <<= 8;
                 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepFlashPtr_l"), 16);
-                strVal |= (UInt16)(val);
+                strVal |= val;
                 _eepFlashPtrAddress = string.Format("0x{0:X04}", strVal);
                 return _eepFlashPtrAddress;
             }
@@ -708,10 +708,10 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             {
                 UInt16 strVal = 0;
                 UInt16 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepDevIdVarAdr_h"),16);
-                strVal |= (UInt16)(val);
+                strVal |= val;
                 strVal <<= 8;
                 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepDevIdVarAdr_l"),16);
-                strVal |= (UInt16)(val);
+                strVal |= val;
                 _eepDevIdVarAddress = string.Format("0x{0:X04}", strVal);
                 return _eepDevIdVarAddress;
             }
