@@ -139,7 +139,6 @@ public class ATA5702 : INotifyPropertyChanged
                             ConfigurationTool.Version.Version version = new ConfigurationTool.Version.Version();
                             var revisionString = System.Reflection.Assembly.GetExecutingAssembly().
                                                                            GetName().Version.ToString();
-                            version.getRevisionDate();
                             string revisionNumber = version.getRevisionNumber();
                             // Each load replaces the file's gui version and revision data with
                             // values from this assembly, so they are written back on the next
@@ -189,8 +188,7 @@ public class ATA5702 : INotifyPropertyChanged
     /// </summary>
     public String getEepromVariableSettingByName(String name)
     {
-        String val = name;
-        String[] varNameTokens = val.Split('.');
+        String[] varNameTokens = name.Split('.');
         foreach (variable v in eeprom.variable)
         {
             if (v.name.Equals(varNameTokens[0]))
@@ -209,8 +207,7 @@ public class ATA5702 : INotifyPropertyChanged
 
     public bool setEepromVariableSettingByName(String name, String value)
     {
-        String val = name;
-        String[] varNameTokens = val.Split('.');
+        String[] varNameTokens = name.Split('.');
         foreach (variable v in eeprom.variable)
         {
             if (v.name.Equals(varNameTokens[0]))
@@ -282,8 +279,7 @@ public class ATA5702 : INotifyPropertyChanged
 
     private setting getEepromSettingByName(String name)
     {
-        String val = name;
-        String[] varNameTokens = val.Split('.');
+        String[] varNameTokens = name.Split('.');
         foreach (variable v in eeprom.variable)
         {
             if (v.name.Equals(varNameTokens[0]))

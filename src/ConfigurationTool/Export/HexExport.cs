@@ -48,7 +48,6 @@ namespace ConfigurationTool.Export
                     // consecutive bytes from it.
                     int iMemoryAddress = System.Convert.ToInt16(variable.Attributes["address"].Value, 16);
                     string[] values = variable.InnerText.Split(new string[] { " ", "\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                    int i = 0;
                     foreach (string value in values)
                     {
                         int val = System.Convert.ToInt16(value, 16);
@@ -56,7 +55,6 @@ namespace ConfigurationTool.Export
                         if (iMemoryAddress < 0 || iMemoryAddress >= m_size)
                             break;
                         memList[iMemoryAddress++] = val;
-                        i++;
                     }
                 }
 

@@ -137,7 +137,6 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             {
                 if (_bGradient != value)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToUInt16(value, 16));
                     String valSwap = string.Format("0x{0:X02}", Convert.ToUInt16(value, 16));
                     _ata5702.setEepromVariableSettingByName("g_sEepCalibSrcCalibrationConfig.bGradient", valSwap);
                     OnPropertyChanged(new PropertyChangedEventArgs("BGradient"));
@@ -162,7 +161,6 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             {
                 if (_bT3CORL != value)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToUInt16(value, 16));
                     String valSwap = string.Format("0x{0:X02}", Convert.ToUInt16(value, 16));
                     _ata5702.setEepromVariableSettingByName("g_sEepCalibFrcCalibrationConfig.bT3CORL", valSwap);
                     OnPropertyChanged(new PropertyChangedEventArgs("BT3CORL"));
@@ -186,7 +184,6 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             {
                 if (_bT3CORH != value)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToUInt16(value, 16));
                     String valSwap = string.Format("0x{0:X02}", Convert.ToUInt16(value, 16));
                     _ata5702.setEepromVariableSettingByName("g_sEepCalibFrcCalibrationConfig.bT3CORH", valSwap);
                     OnPropertyChanged(new PropertyChangedEventArgs("BT3CORH"));

@@ -395,8 +395,6 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
             {
                 if (_eepTPDCR5 != value)
                 {
-                    // This parsed value is not used; the string below parses the input again.
-                    UInt16 val = Convert.ToUInt16(value, 16);
                     string tmpVal = string.Format("0x{0:X02}", Convert.ToUInt16(value, 16));
                     _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepTPDCR5", tmpVal);
                     OnPropertyChanged(new PropertyChangedEventArgs("EepTPDCR5"));
