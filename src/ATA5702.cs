@@ -1109,8 +1109,8 @@ public class ATA5702 : INotifyPropertyChanged
     {
         int low_part = val & 0xff;
         int high_part = (val >> 8) & 0xff;
-        string tmtl_val = String.Format("0x{0:X02} 0x{1:X02}", low_part, high_part);
-        setEepromRfServiceVariableSettingByName(serviceId, "bTMCP", tmtl_val);
+        string tmcp_val = String.Format("0x{0:X02} 0x{1:X02}", low_part, high_part);
+        setEepromRfServiceVariableSettingByName(serviceId, "bTMCP", tmcp_val);
     }
 
     public int getTMCI(int serviceId)
@@ -1128,8 +1128,8 @@ public class ATA5702 : INotifyPropertyChanged
     {
         int low_part = val & 0xff;
         int high_part = (val >> 8) & 0xff;
-        string tmtl_val = String.Format("0x{0:X02} 0x{1:X02}", low_part, high_part);
-        setEepromRfServiceVariableSettingByName(serviceId, "bTMCI", tmtl_val);
+        string tmci_val = String.Format("0x{0:X02} 0x{1:X02}", low_part, high_part);
+        setEepromRfServiceVariableSettingByName(serviceId, "bTMCI", tmci_val);
     }
 
     public int getTMCSB(int serviceId)
@@ -1413,13 +1413,13 @@ public class ATA5702 : INotifyPropertyChanged
     public String getEepromRfServiceAddress(int id)
     {
         int rfServiceBaseAddr = 0xFFFF;
-        int currHigherAddr;
+        int currAddr;
         foreach (setting s in eeprom.rfService[id].variable[0].setting)
         {
-            currHigherAddr = Convert.ToUInt16(s.address, 16);
-            if (currHigherAddr < rfServiceBaseAddr)
+            currAddr = Convert.ToUInt16(s.address, 16);
+            if (currAddr < rfServiceBaseAddr)
             {
-                rfServiceBaseAddr = currHigherAddr;
+                rfServiceBaseAddr = currAddr;
             }
         }
 
@@ -1456,13 +1456,13 @@ public class ATA5702 : INotifyPropertyChanged
     private int getRfServiceBaseAddress(int id)
     {
         int rfServiceBaseAddr = 0xFFFF;
-        int currHigherAddr;
+        int currAddr;
         foreach (setting s in eeprom.rfService[id].variable[0].setting)
         {
-            currHigherAddr = Convert.ToUInt16(s.address, 16);
-            if (currHigherAddr < rfServiceBaseAddr)
+            currAddr = Convert.ToUInt16(s.address, 16);
+            if (currAddr < rfServiceBaseAddr)
             {
-                rfServiceBaseAddr = currHigherAddr;
+                rfServiceBaseAddr = currAddr;
             }
         }
 
@@ -1472,7 +1472,7 @@ public class ATA5702 : INotifyPropertyChanged
     public int getRfServiceSize(int id)
     {
         int baseAddr = getRfServiceBaseAddress(id);
-        int highestOffset = baseAddr;
+        int highestAddr = baseAddr;
         int currAddr;
 
         // setting Distance is always 1, so DO NOT use its value.
@@ -1480,7 +1480,7 @@ public class ATA5702 : INotifyPropertyChanged
         foreach (setting s in eeprom.rfService[id].variable[0].setting)
         {
             currAddr = Convert.ToUInt16(s.address, 16);
-            highestOffset = currAddr > highestOffset ? currAddr : highestOffset;
+            highestAddr = currAddr > highestAddr ? currAddr : highestAddr;
         }
 
         foreach (variableChannel c in eeprom.rfService[id].variable[0].channel)
@@ -1488,13 +1488,13 @@ public class ATA5702 : INotifyPropertyChanged
             foreach (setting s in c.setting)
             {
                 currAddr = Convert.ToUInt16(s.address, 16);
-                highestOffset = currAddr > highestOffset ? currAddr : highestOffset;
+                highestAddr = currAddr > highestAddr ? currAddr : highestAddr;
             }
         }
 
         // The result is the highest address minus the base, so a service whose settings span 0x100
         // to 0x13F reports 0x3F, not 0x40.
-        int retSize = highestOffset - baseAddr;
+        int retSize = highestAddr - baseAddr;
 
         return retSize;
     }

@@ -153,11 +153,10 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
 
                         // High and Low Byte for Start Address from _serviceAddress
                         UInt16 temp = Convert.ToUInt16(_serviceAddress, 16);
-                        // hByte holds the low byte and lByte the high byte, which fit the _l and
-                        // _h settings below; for example 0x1234 gives hByte "0x34" and lByte
-                        // "0x12".
-                        String hByte = String.Format("0x{0:X02}", (temp & 0xFF));
-                        String lByte = String.Format("0x{0:X02}", ((temp >> 8) & 0xFF));
+                        // lByte goes to the _l setting and hByte to the _h setting below; for
+                        // example 0x1234 gives lByte "0x34" and hByte "0x12".
+                        String lByte = String.Format("0x{0:X02}", (temp & 0xFF));
+                        String hByte = String.Format("0x{0:X02}", ((temp >> 8) & 0xFF));
 
                         // Interesting services needs to be configured
 
@@ -165,13 +164,13 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                         {
                             // Service 0 writes the Ser0 pointer; every other id writes the Ser1
                             // pointer.
-                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer0Ptr_l", hByte);
-                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer0Ptr_h", lByte);
+                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer0Ptr_l", lByte);
+                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer0Ptr_h", hByte);
                         }
                         else
                         {
-                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer1Ptr_l", hByte);
-                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer1Ptr_h", lByte);
+                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer1Ptr_l", lByte);
+                            _ata5702.setEepromVariableSettingByName("g_sCustomerEEPromSection.eepRfTxSer1Ptr_h", hByte);
                         }
                     }
                     else

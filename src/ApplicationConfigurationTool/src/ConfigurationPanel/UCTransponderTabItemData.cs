@@ -668,15 +668,15 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
         {
             get
             {
-                UInt16 strVal = 0;
+                UInt16 eepAddress = 0;
                 // The high byte is read first and shifted up 8 bits; a high value above 0xFF loses
                 // its upper bits on the shift.
                 UInt16 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepFlashPtr_h"), 16);
-                strVal |= val;
-                strVal <<= 8;
+                eepAddress |= val;
+                eepAddress <<= 8;
                 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepFlashPtr_l"), 16);
-                strVal |= val;
-                _eepFlashPtrAddress = string.Format("0x{0:X04}", strVal);
+                eepAddress |= val;
+                _eepFlashPtrAddress = string.Format("0x{0:X04}", eepAddress);
                 return _eepFlashPtrAddress;
             }
             set
@@ -704,13 +704,13 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
         {
             get
             {
-                UInt16 strVal = 0;
+                UInt16 eepAddress = 0;
                 UInt16 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepDevIdVarAdr_h"),16);
-                strVal |= val;
-                strVal <<= 8;
+                eepAddress |= val;
+                eepAddress <<= 8;
                 val = Convert.ToUInt16(_ata5702.getEepromVariableSettingByName("g_sCustomerEEPromSection.eepDevIdVarAdr_l"),16);
-                strVal |= val;
-                _eepDevIdVarAddress = string.Format("0x{0:X04}", strVal);
+                eepAddress |= val;
+                _eepDevIdVarAddress = string.Format("0x{0:X04}", eepAddress);
                 return _eepDevIdVarAddress;
             }
             set
