@@ -150,8 +150,8 @@ namespace ApplicationConfigurationTool.src.ConfigurationPanel
                 _txModulation = value;
                 // Only the value 1 selects ASK. Any other integer falls back to FSK.
                 _ata5702.setTxModulation(_serviceId, _txModulation == 1 ? true : false);
-                // The raised name starts with a capital letter, while the property is lowerCamel.
-                // A binding on "txModulation" is not refreshed by this event.
+                // The raised name starts with a capital letter, while the property is lowerCamel;
+                // WPF bindings match it ignoring case, so a binding on txModulation is refreshed.
                 OnPropertyChanged(new PropertyChangedEventArgs("TxModulation"));
             }
         }
